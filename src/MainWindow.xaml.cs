@@ -29,7 +29,7 @@ namespace SquareWell
         {
             InitializeComponent();
             // エネルギー準位表示用
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < E.Length; i++)
             {
                 E[i] = new Line();
                 E[i].Stroke = Brushes.Pink;
@@ -117,7 +117,7 @@ namespace SquareWell
             }
             // Levels above nMax are hidden rather than removed, since the twelve lines are created
             // once in the constructor.
-            for (int i = nMax+1; i < 12; i++) E[i].Visibility = System.Windows.Visibility.Hidden;
+            for (int i = nMax+1; i < E.Length; i++) E[i].Visibility = System.Windows.Visibility.Hidden;
         }
 
         private float EnergyLevel(int nn)
