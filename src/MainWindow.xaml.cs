@@ -220,21 +220,21 @@ namespace SquareWell
             else
             {
                 sins = (float)Math.Sin(kk);
-                // Same normalisation for the odd state using sin^2; the inside amplitude then
+                // Same normalisation for the odd state using sin^2; the outside amplitude then
                 // follows from continuity at the wall.
-                AAoq = 2f * kk - sinc + 2f * p * sins * sins / q;
-                Ao = (float)Math.Sqrt(2f * p / AAoq);
-                As = Ao * sins * fexp;
-                AAoq = AW * Ao;
-		        AAsq = AW * As;
+                AAsq = 2f * kk - sinc + 2f * p * sins * sins / q;
+                As = (float)Math.Sqrt(2f * p / AAsq);
+                Ao = As * sins * fexp;
+                AAsq = AW * As;
+		        AAoq = AW * Ao;
                 for (float x = 0f; x <= 320f; x++)
                 {
                     // Odd states are antisymmetric, so the left tail takes the opposite sign of
                     // the right tail.
-                    if (x < x0 - LL) AA = -AAsq * (float)Math.Exp(q * (x - x0) / SCL);
+                    if (x < x0 - LL) AA = -AAoq * (float)Math.Exp(q * (x - x0) / SCL);
                     else {
-                        if (x < x0 + LL) AA = AAoq * (float)Math.Sin(p * (x - x0) / SCL);
-                        else AA = AAsq * (float)Math.Exp(-q * (x - x0) / SCL);
+                        if (x < x0 + LL) AA = AAsq * (float)Math.Sin(p * (x - x0) / SCL);
+                        else AA = AAoq * (float)Math.Exp(-q * (x - x0) / SCL);
                     }
                     pc.Add(new Point(x, y0 - AA));
                 }
@@ -297,27 +297,27 @@ namespace SquareWell
             else
             {
                 sins = (float)Math.Sin(kk);
-                AAoq = 2f * kk - sinc + 2f * p * sins * sins / q;
-                Ao = (float)Math.Sqrt(2f * p / AAoq);
-                As = Ao * sins * fexp;
-                AAoq = AP * Ao * Ao;
+                AAsq = 2f * kk - sinc + 2f * p * sins * sins / q;
+                As = (float)Math.Sqrt(2f * p / AAsq);
+                Ao = As * sins * fexp;
                 AAsq = AP * As * As;
+                AAoq = AP * Ao * Ao;
                 for (float x = 0f; x <= 320f; x++)
                 {
                     if (x < x0 - LL)
                     {
-                        AA = AAsq * (float)Math.Exp(2f * q * (x - x0) / SCL);
+                        AA = AAoq * (float)Math.Exp(2f * q * (x - x0) / SCL);
                     }
                     else
                     {
                         if (x < x0 + LL)
                         {
                             coso = (float)Math.Sin(p * (x - x0) / SCL);
-                            AA = AAoq * coso * coso;
+                            AA = AAsq * coso * coso;
                         }
                         else
                         {
-                            AA = AAsq * (float)Math.Exp(-2f * q * (x - x0) / SCL);
+                            AA = AAoq * (float)Math.Exp(-2f * q * (x - x0) / SCL);
                         }
                     }
                     pc.Add(new Point(x, y0 - AA));
