@@ -126,7 +126,7 @@ namespace SquareWell
         {
             float E0;
             // Bracket for bisection: the nn-th root lies between the infinite-well-style values
-            // (nn*PI/2*SCL/LL)^2 and ((nn+1)*PI/2*SCL/LL)^2, capped just below V.
+            // (nn*PI/2*SCL/LL)^2 and ((nn+1)*PI/2*SCL/LL)^2, less 0.01 and capped at V.
             float Emin = PI / 2f * nn * SCL / LL;
             Emin *= Emin;
             float Emax = PI / 2f * (nn + 1) * SCL / LL;
